@@ -1,17 +1,12 @@
 using Android.Content;
-using Android.Content.Res;
 using Android.Preferences;
 using GoogleNews.Model;
-using GoogleNews.Services;
-using GoogleNews.Services.NotificationService;
-using Square.Picasso;
 using System;
 using System.Collections.Generic;
 using System.Json;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
-using Color = Android.Graphics.Color;
 
 namespace GoogleNews.Data
 {

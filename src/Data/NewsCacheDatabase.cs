@@ -3,26 +3,11 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Android.Content;
-using Android.Graphics;
-using Android.OS;
-using Android.Text;
-using Android.Views;
-using Android.Widget;
-using GoogleNews.Helpers;
 using GoogleNews.Model;
-using GoogleNews.Services;
-using Square.Picasso;
 using System.Json;
 using HtmlAgilityPack;
 using System.IO;
 using SQLite;
-using static GoogleNews.TabFragment;
-using GoogleNews.Services.Download;
-using Java.Util;
-using Android.Webkit;
-using Color = Android.Graphics.Color;
-using GoogleNews.Services.NotificationService;
-using GoogleNews.Services.Settings;
 using System.Linq;
 
 namespace GoogleNews.Data

@@ -2,17 +2,8 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Android.App;
 using Android.Content;
-using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
-using Android.Graphics;
-using Android.Graphics.Drawables;
 using HtmlAgilityPack;
-using Square.Picasso;
-using Android.Provider;
 using Uri = System.Uri;
 using System.Json;
 
