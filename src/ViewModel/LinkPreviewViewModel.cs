@@ -233,10 +233,10 @@ namespace GoogleNews.ViewModel
                 // The request always starts at myUrl. The backup URL is tried only when primary is
                 // true and the status is not OK.
                 var cancellationTokenSource = new System.Threading.CancellationTokenSource(4000);
-                var response = await client.GetAsync(uri);
+                var response = await client.GetAsync(uri, cancellationTokenSource.Token);
                 if (primary && (response.StatusCode != HttpStatusCode.OK))
                 {
-                    response = await client.GetAsync(backupUri);
+                    response = await client.GetAsync(backupUri, cancellationTokenSource.Token);
                 }
                 // On a non-OK status the body is still read and returned. The caller decides
                 // whether it is usable through the "status" field.
