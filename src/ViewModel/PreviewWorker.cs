@@ -33,10 +33,9 @@ namespace GoogleNews.ViewModel
         /// </summary>
         static public void ProcessChunk()
         {
-            List<NewsItem> items;
             lock (chunkLock)
             {
-                items = chunk;
+                var items = chunk;
                 chunk = new List<NewsItem>();
                 var work = Task.Run(() => Task.WhenAll(items.Select(item => new LinkPreviewViewModel().GetRestaurantsListAsync(item))));
                 Processing = Task.WhenAll(Processing, work);

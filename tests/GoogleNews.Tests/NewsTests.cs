@@ -29,15 +29,21 @@ namespace GoogleNews.Tests
         }
 
         /// <summary>
-        /// The cache saves without waiting, so a row shows up a moment after the preview.
+        /// The cache saves and purges without waiting, so a change shows up a moment later:
+        /// waits up to five seconds for the condition.
         /// </summary>
-        static async Task<NewsItem> Cached(string link)
+        static async Task Eventually(Func<Task<bool>> condition)
         {
-            var item = new NewsItem { Link = link };
-            for (int i = 0; i < 50 && !await new LinkPreviewViewModel().IsCached(item); i++)
+            for (int i = 0; i < 50 && !await condition(); i++)
             {
                 await Task.Delay(100);
             }
+        }
+
+        static async Task<NewsItem> Cached(string link)
+        {
+            var item = new NewsItem { Link = link };
+            await Eventually(() => new LinkPreviewViewModel().IsCached(item));
             return item;
         }
 
@@ -142,10 +148,7 @@ namespace GoogleNews.Tests
 
             NewsCacheDatabase.InitSQLite();
 
-            for (int i = 0; i < 50 && (await NewsCacheDatabase.GetNewsPreviewsByLinkAsync("http://old.example/")).Count > 0; i++)
-            {
-                await Task.Delay(100);
-            }
+            await Eventually(async () => (await NewsCacheDatabase.GetNewsPreviewsByLinkAsync("http://old.example/")).Count == 0);
             Assert.Empty(await NewsCacheDatabase.GetNewsPreviewsByLinkAsync("http://old.example/"));
             Assert.Equal("recent", (await Cached("http://recent.example/")).Description);
         }
