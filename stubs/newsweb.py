@@ -34,7 +34,8 @@ def stored(relative):
 
 
 def found_items(edition, words):
-    """The edition's stored items whose title or description holds every word, each link once."""
+    """The edition's stored items whose title or description holds every word, each link (or item
+    without one) once."""
     items, links = [], set()
     for folder, _, files in os.walk(os.path.join(SITE, FEEDS, edition)):
         for name in sorted(files):
@@ -42,7 +43,7 @@ def found_items(edition, words):
                 for item in re.findall(r"<item>.*?</item>", f.read(), re.S):
                     text = " ".join(re.findall(r"<(?:title|description)>(.*?)</(?:title|description)>", item, re.S))
                     text = html.unescape(text).lower()
-                    link = re.search(r"<link>(.*?)</link>", item, re.S).group(1)
+                    link = "".join(re.findall(r"<link>(.*?)</link>", item, re.S)) or item
                     if link not in links and all(word in text for word in words):
                         links.add(link)
                         items.append(item)
@@ -78,10 +79,11 @@ class MetaTags(HTMLParser):
 
 
 def link_data(request):
-    """The preview of the page that the link names, from its og:image and description tags."""
-    link = urllib.parse.unquote(request.path.partition("link=")[2])
-    parts = urllib.parse.urlsplit(link)
-    page = stored(parts.netloc + (parts.path or "/")) if parts.netloc else None
+    """The preview of the page that the link names, from its og:image and description tags. A link
+    with a query names the page stored as <path>?<query>. The primary keeps its own copy of the
+    image, so it answers an error when the image is not stored."""
+    parts = urllib.parse.urlsplit(request.query.get("link", ""))
+    page = stored(parts.netloc + (parts.path or "/") + ("?" + parts.query if parts.query else "")) if parts.netloc else None
     answer = {"status": "error"}
     if page is not None:
         tags = MetaTags()
@@ -90,6 +92,9 @@ def link_data(request):
         if tags.image:
             answer["image"] = tags.image
             if request.pretty_host == PRIMARY:
+                image = urllib.parse.urlsplit(tags.image)
+                if stored(image.netloc + image.path) is None:
+                    return http.Response.make(200, json.dumps({"status": "error"}), {"Content-Type": "application/json"})
                 answer["image"] = "http://" + PRIMARY + "/image?url=" + urllib.parse.quote(tags.image, safe="")
         if tags.description:
             answer["description"] = tags.description

@@ -159,6 +159,11 @@ namespace GoogleNews.ViewModel
                         }
                     }
                 }
+                // A second reply without an OK status falls back to the first request's preview.
+                if (backupResult != null && !(result.ContainsKey("status") && (result["status"] != null) && ("ok".Equals((string)result["status"]))))
+                {
+                    result = backupResult;
+                }
                 // This is set even when the second reply is empty. In that case the result of the
                 // first request is still checked below, so the status test alone decides.
                 haveCorrectResult = true;
@@ -211,7 +216,7 @@ namespace GoogleNews.ViewModel
             if (!string.IsNullOrEmpty(newsItem.GetLink))
             {
                 // An empty link sends no link parameter at all, and the query string stays empty.
-                strParams = "&link=" + Uri.EscapeUriString(newsItem.GetLink);
+                strParams = "&link=" + Uri.EscapeDataString(newsItem.GetLink);
             }
 
             string myUrl = "http://linkservice.newsapp.example/json/get_link_data?" + strParams;
@@ -223,7 +228,7 @@ namespace GoogleNews.ViewModel
                 backupUrl = "http://linkservice.newsapp.example/json/get_link_data?" + strParams;
             }
 
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             Uri uri = new Uri(myUrl);
             Uri backupUri = new Uri(backupUrl);
 

@@ -32,7 +32,7 @@ namespace GoogleNews.ViewModel
                     {
                         // An empty query still produces a search URL with an empty path segment;
                         // GetNewsListAsync returns before fetching in that case.
-                        rawString = Uri.EscapeUriString(SearchQuery);
+                        rawString = Uri.EscapeDataString(SearchQuery);
                     }
                     newsUrl = "https://news.google.com/news/rss/search/section/q/" + rawString + "?ned=" + UrlLocaleParam;
                 }
@@ -289,7 +289,7 @@ namespace GoogleNews.ViewModel
                     // content:encoded; the image and list scans then simply find no nodes.
                     htmlDoc.LoadHtml(restaurant.Content);
                     var imageNodes = htmlDoc.DocumentNode.Descendants().Where(x => (x.Name == "img")).ToList();
-                    if (imageNodes.Count > 0)
+                    if (imageNodes.Count > 0 && imageNodes[0].Attributes["src"] != null)
                     {
                         restaurant.Image = imageNodes[0].Attributes["src"].Value;
                     }
@@ -313,8 +313,8 @@ namespace GoogleNews.ViewModel
                         }
                         // An li whose first anchor points at the story's own link is the lead
                         // item, so it only fills in a missing source name and never becomes a
-                        // related story. Link may be null when the item had no link element.
-                        if (restaurant.Link.Equals(link))
+                        // related story. An item without a link element has no lead item.
+                        if (restaurant.Link != null && restaurant.Link.Equals(link))
                         {
                             if (string.IsNullOrEmpty(restaurant.NewsProviderTitle))
                             {
@@ -371,7 +371,7 @@ namespace GoogleNews.ViewModel
         /// </summary>
         public async Task<string> GetNewsListXMLString()
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             string responseBody = "";
             try
@@ -379,7 +379,7 @@ namespace GoogleNews.ViewModel
                 // Registers code-page encodings so feeds declared in non-Unicode charsets can be
                 // decoded by ReadAsStringAsync.
                 System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
-                HttpResponseMessage response = await client.GetAsync(url);
+                using HttpResponseMessage response = await client.GetAsync(url);
                 responseBody = await response.Content.ReadAsStringAsync();
             }
             catch (Exception e)
@@ -543,7 +543,7 @@ namespace GoogleNews.ViewModel
                                 link = queryString[1];
                             }
 
-                            if (restaurant.Link.Equals(link))
+                            if (restaurant.Link != null && restaurant.Link.Equals(link))
                             {
                                 // Here a match overwrites the source name unconditionally, unlike
                                 // the li pass below, which only fills it in when empty.
@@ -581,7 +581,7 @@ namespace GoogleNews.ViewModel
                         {
                             newspaper = node.Descendants("font").ToList()[0].InnerText;
                         }
-                        if (restaurant.Link.Equals(link))
+                        if (restaurant.Link != null && restaurant.Link.Equals(link))
                         {
                             if (string.IsNullOrEmpty(restaurant.NewsProviderTitle)) {
                                 restaurant.NewsProviderTitle = newspaper;
@@ -634,7 +634,7 @@ namespace GoogleNews.ViewModel
                                 // Only the div that describes the story itself is used. It
                                 // supplies the decoded title, the source name and the short
                                 // description; other divs are ignored.
-                                if (restaurant.Link.Equals(link))
+                                if (restaurant.Link != null && restaurant.Link.Equals(link))
                                 {
                                     if (!string.IsNullOrEmpty(title))
                                     {
@@ -668,13 +668,13 @@ namespace GoogleNews.ViewModel
 
         public async Task<string> GetTopNewsListXMLString()
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             string responseBody = "";
             try
             {
                 System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
-                HttpResponseMessage response = await client.GetAsync(secondaryTopUrl);
+                using HttpResponseMessage response = await client.GetAsync(secondaryTopUrl);
                 responseBody = await response.Content.ReadAsStringAsync();
             }
             catch (Exception e)

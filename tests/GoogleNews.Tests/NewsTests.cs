@@ -56,7 +56,7 @@ namespace GoogleNews.Tests
             var items = await Load(viewModel);
             await PreviewWorker.Processing;
 
-            Assert.Equal(new[] { "Harbour bridge reopens after repairs", "Council approves new budget", "Rain expected over the weekend", "Museum opens lighthouse exhibit in Riverton" }, items.Select(item => item.Title));
+            Assert.Equal(new[] { "Harbour bridge reopens after repairs", "Council approves new budget", "Rain expected over the weekend", "Museum opens lighthouse exhibit in Riverton", "Tram route #7 extended to the harbour", "Storm warning for the coast" }, items.Select(item => item.Title));
             var bridge = items[0];
             Assert.Equal(BridgeLink, bridge.Link);
             Assert.Equal("Daily Post", bridge.NewsProviderTitle);
@@ -68,6 +68,9 @@ namespace GoogleNews.Tests
             Assert.Equal("http://www.weatherdesk.example/img/rain-content.jpg", items[2].Image);
             Assert.Equal("http://www.weatherdesk.example/weekend-rain", items[2].GetLink);
             Assert.Equal("http://www.coastherald.example/img/lighthouse-description.jpg", items[3].Image);
+            // An item without a link keeps its related story; an img without src keeps the thumbnail.
+            Assert.Equal(("Gales expected tonight", "http://www.weatherdesk.example/storm-warning"), (Assert.Single(items[5].SubItemsList).Title, items[5].SubItemsList[0].Link));
+            Assert.Equal("http://www.weatherdesk.example/img/storm-thumbnail.jpg", items[5].Image);
         }
 
         [Fact]
@@ -76,7 +79,7 @@ namespace GoogleNews.Tests
             var items = await Load(ViewModel("uk", "top"));
             await PreviewWorker.Processing;
 
-            Assert.Equal(3, items.Count);
+            Assert.Equal(4, items.Count);
             var ferry = items[0];
             Assert.Equal(("Ferry strike ends after talks", "London Ledger", "http://www.londonledger.example/ferry-strike"), (ferry.Title, ferry.NewsProviderTitle, ferry.Link));
             Assert.Equal("http://images.newsapp.example/ferry.jpg", ferry.Image);
@@ -87,6 +90,8 @@ namespace GoogleNews.Tests
             Assert.Equal("Commuters count the cost", Assert.Single(rail.SubItemsList).Title);
             var library = items[2];
             Assert.Equal(("Library reopens its \"reading room\"", "City Gazette", "The reading room is open again after a year of work."), (library.Title, library.NewsProviderTitle, library.Description));
+            // An item without a link keeps its font-layout related story.
+            Assert.Equal("http://www.portnews.example/pilots", Assert.Single(items[3].SubItemsList).Link);
         }
 
         // An empty query or place would ask the stand-in for every stored item, so an empty list
@@ -98,6 +103,10 @@ namespace GoogleNews.Tests
             viewModel.SearchQuery = "riverton";
             Assert.Equal("https://news.google.com/news/rss/search/section/q/riverton?ned=us", viewModel.url);
             Assert.Equal("http://www.coastherald.example/lighthouse-exhibit", Assert.Single(await Load(viewModel)).Link);
+
+            // A # is part of the query, not the start of a fragment.
+            viewModel.SearchQuery = "harbour #7";
+            Assert.Equal("http://www.citytimes.example/article?id=7&lang=en", Assert.Single(await Load(viewModel)).Link);
 
             viewModel.SearchQuery = "";
             Assert.Empty(await Load(viewModel));
@@ -131,11 +140,15 @@ namespace GoogleNews.Tests
             Assert.Equal("http://www.citytimes.example/img/budget-thumbnail.jpg", items[1].Image);
             Assert.Equal("Showers move in from the west on Saturday and clear by Monday.", items[2].Description);
             Assert.Null(items[3].Description);
+            // The link's own query reaches the services whole. The primary cannot copy the outside
+            // image, so the secondary's preview is shown but not cached.
+            Assert.Equal(("http://images.newsapp.example/tram.jpg", "The extended route opens to passengers on Monday."), (items[4].Image, items[4].Description));
 
             var bridge = await Cached(BridgeLink);
             Assert.Equal((items[0].Image, items[0].Description), (bridge.Image, bridge.Description));
             Assert.Equal(items[2].Description, (await Cached("http://www.weatherdesk.example/weekend-rain")).Description);
             Assert.False(await new LinkPreviewViewModel().IsCached(items[3]));
+            Assert.False(await new LinkPreviewViewModel().IsCached(items[4]));
         }
 
         [Fact]
