@@ -69,7 +69,8 @@ namespace GoogleNews.Tests
             Assert.Equal("http://www.weatherdesk.example/weekend-rain", items[2].GetLink);
             Assert.Equal("http://www.coastherald.example/img/lighthouse-description.jpg", items[3].Image);
             // An item without a link keeps its related story; an img without src keeps the thumbnail.
-            Assert.Equal(("Gales expected tonight", "http://www.weatherdesk.example/storm-warning"), (Assert.Single(items[5].SubItemsList).Title, items[5].SubItemsList[0].Link));
+            var gales = Assert.Single(items[5].SubItemsList);
+            Assert.Equal(("Gales expected tonight", "http://www.weatherdesk.example/storm-warning"), (gales.Title, gales.Link));
             Assert.Equal("http://www.weatherdesk.example/img/storm-thumbnail.jpg", items[5].Image);
         }
 
