@@ -89,7 +89,7 @@ namespace GoogleNews.ViewModel
         /// <summary>
         /// Keeps the item so GenerateLinkPreviewAsync can fill in its image and description.
         /// </summary>
-        public async Task GetRestaurantsListAsync(NewsItem newsItem)
+        public async Task GetLinkPreviewAsync(NewsItem newsItem)
         {
             this.newsItem = newsItem;
 

@@ -216,48 +216,48 @@ namespace GoogleNews.ViewModel
                 //Start to loop through each of the posts, adding them to the Post Object
                 foreach (var post in query)
                 {
-                    var restaurant = new NewsItem();
+                    var newsItem = new NewsItem();
 
                     //Grab Title
                     if (post.Elements("title").Any())
                     {
-                        restaurant.Title = post.Element("title").Value;
+                        newsItem.Title = post.Element("title").Value;
                     }
 
                     //Grab link
                     if (post.Elements("link").Any())
                     {
-                        restaurant.Link = post.Element("link").Value;
+                        newsItem.Link = post.Element("link").Value;
                     }
 
                     //Grab Description
                     if (post.Elements("description").Any())
                     {
-                        restaurant.Content = post.Element("description").Value;
+                        newsItem.Content = post.Element("description").Value;
                     }
 
                     //Grab enclosure
                     if (post.Elements("enclosure").Any())
                     {
-                        restaurant.Image = post.Element("enclosure").Attribute("url").Value;
+                        newsItem.Image = post.Element("enclosure").Attribute("url").Value;
                     }
 
                     //Grab pubDate
                     if (post.Elements("pubDate").Any())
                     {
-                        restaurant.PubDate = post.Element("pubDate").Value;
+                        newsItem.PubDate = post.Element("pubDate").Value;
                     }
 
                     //Grab source
                     if (post.Elements("source").Any())
                     {
-                        restaurant.NewsProviderTitle = post.Element("source").Value;
+                        newsItem.NewsProviderTitle = post.Element("source").Value;
                     }
 
                     //Grab thumbnail
                     if (post.Elements(media + "thumbnail").Any())
                     {
-                        restaurant.Image = post.Element(media + "thumbnail").Attribute("url").Value;
+                        newsItem.Image = post.Element(media + "thumbnail").Attribute("url").Value;
                     }
 
                     //Grab media content
@@ -267,7 +267,7 @@ namespace GoogleNews.ViewModel
                         // media:thumbnail, then media:content, then the first img in the
                         // description HTML. Each later match overwrites the earlier one, so
                         // reordering these blocks changes which picture a story shows.
-                        restaurant.Image = post.Element(media + "content").Attribute("url").Value;
+                        newsItem.Image = post.Element(media + "content").Attribute("url").Value;
                     }
 
                     //Grab content:encoded
@@ -275,23 +275,23 @@ namespace GoogleNews.ViewModel
                     {
                         // content:encoded, when present, replaces description as the HTML that is
                         // parsed below for images and related stories.
-                        restaurant.Content = post.Element(content + "encoded").Value;
+                        newsItem.Content = post.Element(content + "encoded").Value;
                     }
 
                     //Grab origLink
                     if (post.Elements(feedburner + "origLink").Any())
                     {
-                        restaurant.OrigLink = post.Element(feedburner + "origLink").Value;
+                        newsItem.OrigLink = post.Element(feedburner + "origLink").Value;
                     }
 
                     var htmlDoc = new HtmlAgilityPack.HtmlDocument();
                     // Content may be null when the item has neither description nor
                     // content:encoded; the image and list scans then simply find no nodes.
-                    htmlDoc.LoadHtml(restaurant.Content);
+                    htmlDoc.LoadHtml(newsItem.Content);
                     var imageNodes = htmlDoc.DocumentNode.Descendants().Where(x => (x.Name == "img")).ToList();
                     if (imageNodes.Count > 0 && imageNodes[0].Attributes["src"] != null)
                     {
-                        restaurant.Image = imageNodes[0].Attributes["src"].Value;
+                        newsItem.Image = imageNodes[0].Attributes["src"].Value;
                     }
                     var nodes = htmlDoc.DocumentNode.Descendants("li").ToList();
                     foreach (var node in nodes)
@@ -314,18 +314,18 @@ namespace GoogleNews.ViewModel
                         // An li whose first anchor points at the story's own link is the lead
                         // item, so it only fills in a missing source name and never becomes a
                         // related story. An item without a link element has no lead item.
-                        if (restaurant.Link != null && restaurant.Link.Equals(link))
+                        if (newsItem.Link != null && newsItem.Link.Equals(link))
                         {
-                            if (string.IsNullOrEmpty(restaurant.NewsProviderTitle))
+                            if (string.IsNullOrEmpty(newsItem.NewsProviderTitle))
                             {
-                                restaurant.NewsProviderTitle = newspaper;
+                                newsItem.NewsProviderTitle = newspaper;
                             }
                         }
                         else
                         {
-                            if (restaurant.SubItemsList == null)
+                            if (newsItem.SubItemsList == null)
                             {
-                                restaurant.SubItemsList = new List<NewsItem>();
+                                newsItem.SubItemsList = new List<NewsItem>();
                             }
                             var subNews = new NewsItem();
                             subNews.Link = link;
@@ -336,28 +336,28 @@ namespace GoogleNews.ViewModel
                             // is still created even if nothing is added.
                             if (!string.IsNullOrEmpty(subNews.Link) && !string.IsNullOrEmpty(subNews.Title) && !string.IsNullOrEmpty(subNews.NewsProviderTitle))
                             {
-                                restaurant.SubItemsList.Add(subNews);
+                                newsItem.SubItemsList.Add(subNews);
                             }
                         }
                     }
-                    if (!string.IsNullOrEmpty(restaurant.Title)) {
+                    if (!string.IsNullOrEmpty(newsItem.Title)) {
                         // Feed titles end in " - Source"; stripping that suffix leaves the bare
                         // headline. For example, "Rates rise - Daily Post" with source "Daily
                         // Post" becomes "Rates rise". When the source is null, only a literal " -
                         // " is removed.
-                        restaurant.Title = restaurant.Title.Replace(" - " + restaurant.NewsProviderTitle, "");
+                        newsItem.Title = newsItem.Title.Replace(" - " + newsItem.NewsProviderTitle, "");
                     }
 
                     LinkPreviewViewModel previewModel = new LinkPreviewViewModel();
                     // The preview cache is checked per item before the item is added. Uncached
                     // items are batched, and the batch is processed once after the loop rather
                     // than once per item.
-                    var tt = await previewModel.IsCached(restaurant);
+                    var tt = await previewModel.IsCached(newsItem);
                     if (!tt)
                     {
-                        PreviewWorker.AddToChunk(restaurant);
+                        PreviewWorker.AddToChunk(newsItem);
                     }
-                    _mainNewsItems.Add(restaurant);
+                    _mainNewsItems.Add(newsItem);
                 }
                 // ProcessChunk runs even when no item was queued.
                 PreviewWorker.ProcessChunk();
@@ -436,12 +436,12 @@ namespace GoogleNews.ViewModel
                 //Start to loop through each of the posts, adding them to the Post Object
                 foreach (var post in query)
                 {
-                    var restaurant = new NewsItem();
+                    var newsItem = new NewsItem();
 
                     //Grab Title
                     if (post.Elements("title").Any())
                     {
-                        restaurant.Title = post.Element("title").Value;
+                        newsItem.Title = post.Element("title").Value;
                     }
 
                     //Grab link
@@ -452,64 +452,64 @@ namespace GoogleNews.ViewModel
                         var rawStringArray = rawString.Split(new[] { "url=" }, StringSplitOptions.None);
                         if (rawStringArray.Count() > 1)
                         {
-                            restaurant.Link = rawStringArray[1];
+                            newsItem.Link = rawStringArray[1];
                         }
                         else
                         {
-                            restaurant.Link = rawString;
+                            newsItem.Link = rawString;
                         }
                     }
 
                     //Grab Description
                     if (post.Elements("description").Any())
                     {
-                        restaurant.Content = post.Element("description").Value;
+                        newsItem.Content = post.Element("description").Value;
                     }
 
                     //Grab enclosure
                     if (post.Elements("enclosure").Any())
                     {
-                        restaurant.Image = post.Element("enclosure").Attribute("url").Value;
+                        newsItem.Image = post.Element("enclosure").Attribute("url").Value;
                     }
 
                     //Grab pubDate
                     if (post.Elements("pubDate").Any())
                     {
-                        restaurant.PubDate = post.Element("pubDate").Value;
+                        newsItem.PubDate = post.Element("pubDate").Value;
                     }
 
                     //Grab source
                     if (post.Elements("source").Any())
                     {
-                        restaurant.NewsProviderTitle = post.Element("source").Value;
+                        newsItem.NewsProviderTitle = post.Element("source").Value;
                     }
 
                     //Grab thumbnail
                     if (post.Elements(media + "thumbnail").Any())
                     {
-                        restaurant.Image = post.Element(media + "thumbnail").Attribute("url").Value;
+                        newsItem.Image = post.Element(media + "thumbnail").Attribute("url").Value;
                     }
 
                     //Grab media content
                     if (post.Elements(media + "content").Any())
                     {
-                        restaurant.Image = post.Element(media + "content").Attribute("url").Value;
+                        newsItem.Image = post.Element(media + "content").Attribute("url").Value;
                     }
 
                     //Grab content:encoded
                     if (post.Elements(content + "encoded").Any())
                     {
-                        restaurant.Content = post.Element(content + "encoded").Value;
+                        newsItem.Content = post.Element(content + "encoded").Value;
                     }
 
                     //Grab origLink
                     if (post.Elements(feedburner + "origLink").Any())
                     {
-                        restaurant.OrigLink = post.Element(feedburner + "origLink").Value;
+                        newsItem.OrigLink = post.Element(feedburner + "origLink").Value;
                     }
 
                     var htmlDoc = new HtmlAgilityPack.HtmlDocument();
-                    htmlDoc.LoadHtml(restaurant.Content);
+                    htmlDoc.LoadHtml(newsItem.Content);
                     var imageNodes = htmlDoc.DocumentNode.Descendants().Where(x => (x.Name == "img")).ToList();
                     if (imageNodes.Count > 0 && imageNodes[0].Attributes["src"] != null)
                     {
@@ -521,7 +521,7 @@ namespace GoogleNews.ViewModel
                         if ("//".Equals(p)) {
                             imgSrc = "http:" + imgSrc;
                         }
-                        restaurant.Image = imgSrc;
+                        newsItem.Image = imgSrc;
                     }
                     var nodes = htmlDoc.DocumentNode.Descendants("font").ToList();
                     foreach (var node in nodes)
@@ -543,22 +543,22 @@ namespace GoogleNews.ViewModel
                                 link = queryString[1];
                             }
 
-                            if (restaurant.Link != null && restaurant.Link.Equals(link))
+                            if (newsItem.Link != null && newsItem.Link.Equals(link))
                             {
                                 // Here a match overwrites the source name unconditionally, unlike
                                 // the li pass below, which only fills it in when empty.
-                                restaurant.NewsProviderTitle = newspaper;
+                                newsItem.NewsProviderTitle = newspaper;
                             }
                             else {
-                                if (restaurant.SubItemsList == null)
+                                if (newsItem.SubItemsList == null)
                                 {
-                                    restaurant.SubItemsList = new List<NewsItem>();
+                                    newsItem.SubItemsList = new List<NewsItem>();
                                 }
                                 var subNews = new NewsItem();
                                 subNews.Link = link;
                                 subNews.Title = title;
                                 subNews.NewsProviderTitle = newspaper;
-                                restaurant.SubItemsList.Add(subNews);
+                                newsItem.SubItemsList.Add(subNews);
                             }
                         }
                     }
@@ -581,17 +581,17 @@ namespace GoogleNews.ViewModel
                         {
                             newspaper = node.Descendants("font").ToList()[0].InnerText;
                         }
-                        if (restaurant.Link != null && restaurant.Link.Equals(link))
+                        if (newsItem.Link != null && newsItem.Link.Equals(link))
                         {
-                            if (string.IsNullOrEmpty(restaurant.NewsProviderTitle)) {
-                                restaurant.NewsProviderTitle = newspaper;
+                            if (string.IsNullOrEmpty(newsItem.NewsProviderTitle)) {
+                                newsItem.NewsProviderTitle = newspaper;
                             }
                         }
                         else
                         {
-                            if (restaurant.SubItemsList == null)
+                            if (newsItem.SubItemsList == null)
                             {
-                                restaurant.SubItemsList = new List<NewsItem>();
+                                newsItem.SubItemsList = new List<NewsItem>();
                             }
                             var subNews = new NewsItem();
                             subNews.Link = link;
@@ -599,7 +599,7 @@ namespace GoogleNews.ViewModel
                             subNews.NewsProviderTitle = newspaper;
                             if (!string.IsNullOrEmpty(subNews.Link) && !string.IsNullOrEmpty(subNews.Title) && !string.IsNullOrEmpty(subNews.NewsProviderTitle))
                             {
-                                restaurant.SubItemsList.Add(subNews);
+                                newsItem.SubItemsList.Add(subNews);
                             }
                         }
                     }
@@ -608,7 +608,7 @@ namespace GoogleNews.ViewModel
                     // anchor, font and description text at child positions 0, 2 and 4, so the
                     // children in between, which are presumably text nodes, count toward the
                     // length check of more than 4.
-                    if (string.IsNullOrEmpty(restaurant.NewsProviderTitle))
+                    if (string.IsNullOrEmpty(newsItem.NewsProviderTitle))
                     {
 
                         var nodes3 = htmlDoc.DocumentNode.Descendants("div").ToList();
@@ -634,32 +634,32 @@ namespace GoogleNews.ViewModel
                                 // Only the div that describes the story itself is used. It
                                 // supplies the decoded title, the source name and the short
                                 // description; other divs are ignored.
-                                if (restaurant.Link != null && restaurant.Link.Equals(link))
+                                if (newsItem.Link != null && newsItem.Link.Equals(link))
                                 {
                                     if (!string.IsNullOrEmpty(title))
                                     {
                                         title = System.Net.WebUtility.HtmlDecode(title);
-                                        restaurant.Title = title;
+                                        newsItem.Title = title;
                                     }
-                                    restaurant.NewsProviderTitle = newspaper;
-                                    restaurant.Description = des;
+                                    newsItem.NewsProviderTitle = newspaper;
+                                    newsItem.Description = des;
                                 }
                             }
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(restaurant.Title))
+                    if (!string.IsNullOrEmpty(newsItem.Title))
                     {
-                        restaurant.Title = restaurant.Title.Replace(" - " + restaurant.NewsProviderTitle, "");
+                        newsItem.Title = newsItem.Title.Replace(" - " + newsItem.NewsProviderTitle, "");
                     }
 
                     LinkPreviewViewModel previewModel = new LinkPreviewViewModel();
-                    var tt = await previewModel.IsCached(restaurant);
+                    var tt = await previewModel.IsCached(newsItem);
                     if (!tt)
                     {
-                        PreviewWorker.AddToChunk(restaurant);
+                        PreviewWorker.AddToChunk(newsItem);
                     }
-                    _mainNewsItems.Add(restaurant);
+                    _mainNewsItems.Add(newsItem);
                 }
                 PreviewWorker.ProcessChunk();
 

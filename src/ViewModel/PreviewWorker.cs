@@ -37,7 +37,7 @@ namespace GoogleNews.ViewModel
             {
                 var items = chunk;
                 chunk = new List<NewsItem>();
-                var work = Task.Run(() => Task.WhenAll(items.Select(item => new LinkPreviewViewModel().GetRestaurantsListAsync(item))));
+                var work = Task.Run(() => Task.WhenAll(items.Select(item => new LinkPreviewViewModel().GetLinkPreviewAsync(item))));
                 Processing = Task.WhenAll(Processing, work);
             }
         }
