@@ -113,8 +113,7 @@ namespace GoogleNews.ViewModel
             get
             {
                 // Used only as a fallback for top stories when the primary feed yields no items.
-                var newsUrl = "https://news.google.com/news?output=rss&ned=" + UrlLocaleParam;
-                return newsUrl;
+                return "https://news.google.com/news?output=rss&ned=" + UrlLocaleParam;
             }
         }
         public MainNewsViewModel()
@@ -352,8 +351,7 @@ namespace GoogleNews.ViewModel
                     // The preview cache is checked per item before the item is added. Uncached
                     // items are batched, and the batch is processed once after the loop rather
                     // than once per item.
-                    var tt = await previewModel.IsCached(newsItem);
-                    if (!tt)
+                    if (!await previewModel.IsCached(newsItem))
                     {
                         PreviewWorker.AddToChunk(newsItem);
                     }
@@ -517,8 +515,7 @@ namespace GoogleNews.ViewModel
                         // Protocol-relative sources ("//host/x.jpg") get "http:" prepended so they
                         // can be loaded. Substring(0, 2) requires src to be at least two
                         // characters long.
-                        String p = imgSrc.Substring(0, 2);
-                        if ("//".Equals(p)) {
+                        if ("//".Equals(imgSrc.Substring(0, 2))) {
                             imgSrc = "http:" + imgSrc;
                         }
                         newsItem.Image = imgSrc;
@@ -563,8 +560,8 @@ namespace GoogleNews.ViewModel
                         }
                     }
 
-                    var nodes2 = htmlDoc.DocumentNode.Descendants("li").ToList();
-                    foreach (var node in nodes2)
+                    var listNodes = htmlDoc.DocumentNode.Descendants("li").ToList();
+                    foreach (var node in listNodes)
                     {
                         string link = null;
                         if (node.Descendants("a").Count() > 0)
@@ -611,8 +608,8 @@ namespace GoogleNews.ViewModel
                     if (string.IsNullOrEmpty(newsItem.NewsProviderTitle))
                     {
 
-                        var nodes3 = htmlDoc.DocumentNode.Descendants("div").ToList();
-                        foreach (var node in nodes3)
+                        var divNodes = htmlDoc.DocumentNode.Descendants("div").ToList();
+                        foreach (var node in divNodes)
                         {
                             var childNodes = node.ChildNodes.ToList();
                             if (childNodes.Count > 4 && childNodes[0].Name == "a" && childNodes[2].Name == "font")
@@ -654,8 +651,7 @@ namespace GoogleNews.ViewModel
                     }
 
                     LinkPreviewViewModel previewModel = new LinkPreviewViewModel();
-                    var tt = await previewModel.IsCached(newsItem);
-                    if (!tt)
+                    if (!await previewModel.IsCached(newsItem))
                     {
                         PreviewWorker.AddToChunk(newsItem);
                     }
