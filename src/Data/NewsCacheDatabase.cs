@@ -29,12 +29,12 @@ namespace GoogleNews.Data
             db.CreateTableAsync<NewsPreview>().Wait();
 
             //cleanup old entries
-            int ts = (int)System.DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)).TotalSeconds;
+            int ts = (int)System.DateTime.UtcNow.Subtract(DateTime.UnixEpoch).TotalSeconds;
             
             // 24 * 60 * 60 = 86,400 seconds, one day. With ts = 1,700,000,000 the cutoff is
             // 1,699,913,600.
-            int secondsWeekly = 24 * 60 * 60;
-            int compareChronus = ts - secondsWeekly;
+            int secondsDaily = 24 * 60 * 60;
+            int compareChronus = ts - secondsDaily;
             // Assumes chronus holds Unix seconds and NewsPreview maps to the table NewsPreviews;
             // changing either breaks this raw SQL.
             string sql = "DELETE FROM NewsPreviews WHERE chronus < " + compareChronus.ToString();
@@ -51,17 +51,16 @@ namespace GoogleNews.Data
         {
             if (db == null)
             {
-                GoogleNews.Data.NewsCacheDatabase.InitSQLite();
+                InitSQLite();
             }
             var sql = "SELECT * from NewsPreviews WHERE link = ?";
-            var entries = GoogleNews.Data.NewsCacheDatabase.db.QueryAsync<NewsPreview>(sql, link);
-            return entries;
+            return db.QueryAsync<NewsPreview>(sql, link);
         }
         static public void SaveItemAsync(NewsPreview newsPreview)
         {
             // Not awaited, and db must already be open, because this method does not call
             // InitSQLite.
-            GoogleNews.Data.NewsCacheDatabase.db.InsertAsync(newsPreview);
+            db.InsertAsync(newsPreview);
         }
 
 

@@ -43,15 +43,6 @@ namespace GoogleNews.ViewModel
             // non-empty values.
             foreach (var item in newsPreviews)
             {
-                string Link = null;
-                try
-                {
-                    Link = item.Link;
-                }
-                catch (Exception exception)
-                {
-                }
-
                 string Description = null;
                 try
                 {
@@ -187,7 +178,7 @@ namespace GoogleNews.ViewModel
                         strDescription = (string)result["description"];
                     }
                     // The timestamp is whole seconds since the Unix epoch, stored as an int.
-                    int nowUTC = (Int32)(DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1))).TotalSeconds;
+                    int nowUTC = (Int32)(DateTime.UtcNow.Subtract(DateTime.UnixEpoch)).TotalSeconds;
                     // Only previews whose image is on the primary link service, or that have no
                     // image, are cached. Outside images are shown but fetched again next time.
                     if ((!string.IsNullOrEmpty(strImage) && (strImage.IndexOf("linkservice.newsapp.example") >= 0)) ||
