@@ -39,8 +39,7 @@ namespace GoogleNews.Data
 			// Without the clear, each call would append another full set of entries to the shared
 			// list.
 			LocalesList.Clear();
-			Locale currentLocale;
-			currentLocale = new Locale();
+			Locale currentLocale = new Locale();
 			// Codes are matched exactly and case-sensitively against the stored preference.
 			// Renaming a Code here orphans saved selections, which then fall back to U.S.
 			currentLocale.Code = "ar_me";
@@ -708,9 +707,8 @@ namespace GoogleNews.Data
 		/// </summary>
 		public static Locale GetCurrentLocale()
         {
-			Locale selectedLocale;
 			// The fallback is a separate object, not the "us" entry from LocalesList.
-			selectedLocale = new Locale();
+			Locale selectedLocale = new Locale();
 			selectedLocale.Code = "us";
 			selectedLocale.Lang = "en";
 			selectedLocale.Title = "U.S.";
